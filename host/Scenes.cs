@@ -130,7 +130,7 @@ public static class Scenes
         bonus.CanvasEveryDayBonus = Obj("CanvasEveryDayBonus", goldMenu, false);
         bonus.TakeButton = Obj("TakeButton", bonus.CanvasEveryDayBonus);
         bonus.TakeButton.AddComponent<Button>();
-        bonus.DaysContainers = Many(5, i => Parent("Day" + i, bonus.CanvasEveryDayBonus, "Coin", "Amount", "Glow", "-Taken"));
+        bonus.DaysContainers = Many(5, i => Parent("Day" + i, bonus.CanvasEveryDayBonus, "DayIcon", "Amount", "Glow", "-Taken"));
         bonus.GoldBonus5daysText = bonus.DaysContainers.Select(d => d.transform.GetChild(1).gameObject.AddComponent<Text>()).ToArray();
         bonus.GoldBonus5days = new[] { 50, 100, 150, 200, 500 };
         bonus.CanvasMenu = canvasMenu;

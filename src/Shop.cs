@@ -65,6 +65,12 @@ public class Shop : MonoBehaviour, IStoreListener
         SetShopPacksPrices();
     }
 
+    // The cross's handler leaves with this script, so a destroyed copy does not buy as well.
+    private void OnDestroy()
+    {
+        AMEvents.Ad.CrossClicked -= BuyNoAds;
+    }
+
     public void SetShopPacksPrices()
     {
         for (int i = 0; i < ShopPacksPricesText.Length; i++)

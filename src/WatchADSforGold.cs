@@ -90,6 +90,15 @@ public class WatchADSforGold : MonoBehaviour
                      
     }
      
+    /// <summary>
+    /// A scene load destroys this script, so its handler leaves the static event with it; a
+    /// destroyed copy would otherwise pay every later reward again.
+    /// </summary>
+    void OnDestroy()
+    {
+        AMEvents.Ad.RewardedVideo.Success -= SuccessRewardVideo;
+    }
+
     public void DetectCountWatchADS()
     {
         AMEvents.Ad.RewardedVideo.Show();

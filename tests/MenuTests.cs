@@ -149,6 +149,17 @@ public class MenuTests : GameTest
         Assert.False(Find("Blur").activeSelf);
     }
 
+    [Fact]
+    public void AfterTheGameSceneReloadsARewardAndTheCrossActOnlyOnce()
+    {
+        Game();
+        Game();
+        Get<WatchADSforGold>("WatchAds").DetectCountWatchADS();
+        Ad.Close();
+        Assert.Equal(100, Gold);
+        Assert.DoesNotContain("Error", Log(Ad.ClickCross));
+    }
+
     [Theory]
     [InlineData(0, false, 5)]
     [InlineData(-1, true, 0)]

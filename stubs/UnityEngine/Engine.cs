@@ -1,6 +1,6 @@
 // Stand-in for the Unity player loop: it sends the scripts' message methods by name, runs the
-// frame (FixedUpdate, Update, coroutines, LateUpdate, OnPreCull, then deferred Destroy and scene
-// loading), and loads the scenes that the host program registers.
+// frame (FixedUpdate, Update, coroutines, LateUpdate, OnPreCull, then deferred Destroy, with
+// OnDestroy, and scene loading), and loads the scenes that the host program registers.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -152,7 +152,11 @@ namespace StandIn
 
         static void Kill(GameObject o)
         {
-            foreach (var b in o.components.OfType<MonoBehaviour>()) StopRoutines(b, true);
+            foreach (var b in o.components.OfType<MonoBehaviour>())
+            {
+                StopRoutines(b, true);
+                if (b.awoken) Send(b, "OnDestroy");
+            }
             o.destroyed = true;
             foreach (var c in o.components) c.destroyed = true;
             objects.Remove(o);

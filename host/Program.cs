@@ -30,7 +30,7 @@ public static class Program
         }
     }
 
-    static string Execute(string[] w)
+    internal static string Execute(params string[] w)
     {
         switch (w[0])
         {

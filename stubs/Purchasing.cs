@@ -37,10 +37,10 @@ namespace UnityEngine.Purchasing
     }
 
     public enum ProductType { Consumable, NonConsumable }
-    public enum PurchaseProcessingResult { Complete, Pending }
-    public enum PurchaseFailureReason { PurchasingUnavailable, ProductUnavailable, PaymentDeclined, UserCancelled, Unknown }
+    public enum PurchaseProcessingResult { Complete }
+    public enum PurchaseFailureReason { PaymentDeclined }
     public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
-    public enum FakeStoreUIMode { Default, StandardUser, DeveloperUser }
+    public enum FakeStoreUIMode { Default, StandardUser }
 
     public class ProductDefinition
     {

@@ -88,7 +88,7 @@ public class SceneTests : GameTest
     {
         Game();
         var pool = new Pooler(Find("Coin"), 2);
-        var copies = System.Linq.Enumerable.Count(Engine.Objects, o => o.name == "Coin(Clone)");
+        var copies = System.Linq.Enumerable.Count(Engine.objects, o => o.name == "Coin(Clone)");
         Assert.Equal(2, copies);
         var a = pool.Get(new Vector3(1, 2, 3), Quaternion.identity);
         Assert.True(a.activeSelf);
@@ -100,6 +100,6 @@ public class SceneTests : GameTest
         Assert.Same(a, pool.Get());
         pool.Get();
         pool.Get();
-        Assert.Equal(3, System.Linq.Enumerable.Count(Engine.Objects, o => o.name == "Coin(Clone)"));
+        Assert.Equal(3, System.Linq.Enumerable.Count(Engine.objects, o => o.name == "Coin(Clone)"));
     }
 }

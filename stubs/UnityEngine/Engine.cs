@@ -30,8 +30,6 @@ namespace StandIn
         static long frameCount;
         static double time, fixedTime;
 
-        public static IEnumerable<GameObject> Objects => objects;
-
         /// <summary>The first object of the scene with this name, active or not.</summary>
         public static GameObject Find(string name) => objects.FirstOrDefault(o => o.name == name);
 
@@ -62,20 +60,19 @@ namespace StandIn
             frameCount++;
             Time.unscaledDeltaTime = dt;
             time += dt * Time.timeScale;
+            (Time.time, Time.deltaTime) = ((float)time, dt * Time.timeScale);
             var actions = later.ToArray();
             later.Clear();
             foreach (var action in actions) action();
             foreach (var b in Live())
                 if (!b.started && b.enabled && b.gameObject.activeInHierarchy) { b.started = true; Send(b, "Start"); }
-            Time.deltaTime = FixedDeltaTime;
             while (fixedTime + FixedDeltaTime <= time + 1e-6)
             {
                 fixedTime += FixedDeltaTime;
-                Time.time = (float)fixedTime;
+                (Time.time, Time.deltaTime) = ((float)fixedTime, FixedDeltaTime);
                 Broadcast("FixedUpdate");
             }
-            Time.time = (float)time;
-            Time.deltaTime = dt * Time.timeScale;
+            (Time.time, Time.deltaTime) = ((float)time, dt * Time.timeScale);
             Broadcast("Update");
             ResumeRoutines();
             Broadcast("LateUpdate");

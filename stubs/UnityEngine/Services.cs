@@ -71,7 +71,7 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; internal set; } = 1080;
+        public static int width => 1080;
     }
 
     public static class SystemInfo

@@ -77,9 +77,10 @@ namespace UnityEngine
     public static class SystemInfo
     {
         /// <summary>The setting DEVICE_MODEL, else the machine's own model name.</summary>
-        public static string deviceModel =>
-            Environment.GetEnvironmentVariable("DEVICE_MODEL") ??
-            (File.Exists("/sys/class/dmi/id/product_name") ? File.ReadAllText("/sys/class/dmi/id/product_name").Trim() : Environment.MachineName);
+        public static string deviceModel => Environment.GetEnvironmentVariable("DEVICE_MODEL") ?? machineModel;
+
+        static readonly string machineModel =
+            File.Exists("/sys/class/dmi/id/product_name") ? File.ReadAllText("/sys/class/dmi/id/product_name").Trim() : Environment.MachineName;
     }
 
     /// <summary>

@@ -123,7 +123,8 @@ public class ChooseLocation : MonoBehaviour {
 	void Start () 
     {
         CreateColors();
-        // Start always applies the colours and icon of location 0.
+        // Start always applies the colours and icon of location 0, and the index starts there too.
+        indexlocation = 0;
         ChangeColorForLocation(bluec[0], bluec[1], bluec[2], bluec[3]);
         CameraAudioScript = CameraAudio.GetComponent<AudioPlayScript>();
         mainicon.sprite = immmainicon[0];

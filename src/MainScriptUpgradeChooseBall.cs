@@ -42,6 +42,9 @@ public class MainScriptUpgradeChooseBall : MonoBehaviour
     void Start()
     {
         SetGoldCount();
+        // The switches are static and outlive a scene reload: the new scene's sources take them.
+        PauseScript.AudioMusic.mute = musiconoffbool;
+        for (int i = 0; i < PauseScript.AudioSounds.Length; i++) { PauseScript.AudioSounds[i].mute = soundsonoffbool; }
     }
 
     public void SetGoldCount()

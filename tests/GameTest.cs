@@ -47,6 +47,13 @@ public abstract class GameTest
         Engine.Frame();
     }
 
+    /// <summary>A run's end as the game does it: ControlBall.rel, the start screen, then scene 2 again.</summary>
+    protected static void Reload()
+    {
+        Control.rel();
+        Wait(11.2f);
+    }
+
     protected static GameObject Find(string name) => Engine.Find(name);
     protected static T Get<T>(string name) => Engine.Find(name).GetComponent<T>();
     protected static GameObject Child(string name, int index) => Engine.Find(name).transform.GetChild(index).gameObject;

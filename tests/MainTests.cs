@@ -37,6 +37,9 @@ public class MainTests : GameTest
         Main.SoundsOnOff();
         Assert.True(MainScriptUpgradeChooseBall.musiconoffbool && MainScriptUpgradeChooseBall.soundsonoffbool);
         Assert.True(audio.music.mute && audio.sounds.mute && Get<AudioSource>("Ball").mute);
+        Reload();
+        audio = Get<AudioPlayScript>("Audio");
+        Assert.True(audio.music.mute && audio.sounds.mute && Get<AudioSource>("Ball").mute);
         Main.MusicOnOff();
         Assert.False(MainScriptUpgradeChooseBall.musiconoffbool || audio.music.mute);
     }
@@ -45,14 +48,16 @@ public class MainTests : GameTest
     public void J8_RunStartsOnTheChosenLocationAndGameOverEndsIt()
     {
         Game();
+        Get<CorrectChooseLocation>("ChooseLocation").CorrectChooseLoc();
+        Get<ChooseLocation>("ChooseLocation").LeftArrowChooseLocation();
         Get<ChooseLocation>("ChooseLocation").ToChooseBall();
         Main.StartRun();
         Assert.False(Find("CanvasChooseBall").activeSelf || Find("Blur").activeSelf);
-        Assert.Equal("CubeLocation(Clone)", Child("Build0", 0).name);
-        Assert.Equal("CubeLocation(Clone)", Child("Build1", 0).name);
+        Assert.Equal("TriangleLocation(Clone)", Child("Build0", 0).name);
+        Assert.Equal("TriangleLocation(Clone)", Child("Build1", 0).name);
         Assert.Equal(5, Find("FirstBlocks").transform.childCount);
         var music = Get<AudioPlayScript>("Audio").music;
-        Assert.True(music.clip.name == "2" && music.isPlaying);
+        Assert.True(music.clip.name == "5" && music.isPlaying);
         var z = Find("BallRig").transform.position.z;
         Wait(0.9f);
         Assert.Equal(0, Spawn.DistanceCount);
@@ -61,14 +66,17 @@ public class MainTests : GameTest
         Assert.True(Find("BallRig").transform.position.z > z);
         Main.GameOver();
         Assert.False(Control.enabled || Spawn.distancecountplusbool);
-        Assert.Equal(Spawn.DistanceCount, PlayerPrefs.GetFloat("bestrecord"));
+        Assert.Equal(Spawn.DistanceCount, PlayerPrefs.GetFloat("bestrecord2"));
         Assert.True(Find("GameOver").activeSelf);
         Get<correctgameoverw>("GameOver").setanimefalse();
         Assert.True(Find("Blur").activeSelf);
         Assert.False(Get<Animator>("GameOver").enabled);
-        Control.rel();
-        Engine.Frame();
-        Assert.NotNull(Find("StartScreen"));
+        Reload();
+        Assert.Equal("Neon Skyscrapers", Get<Text>("LocationName").text);
+        Get<ChooseLocation>("ChooseLocation").ToChooseBall();
+        Main.StartRun();
+        Assert.Equal("CubeLocation(Clone)", Child("Build0", 0).name);
+        Assert.True(Main.correctlocchoose == 0 && Get<AudioPlayScript>("Audio").music.clip.name == "2");
     }
 
     [Fact]

@@ -325,17 +325,17 @@ public class ControlBall : MonoBehaviour {
 			// Если включен режим телефона.
 			if (ControlGyroTapBool) {
 				Vector3 directionGyro = new Vector3 (Input.acceleration.x, 0f, 0f);
-				// Tilt moves the ball only inside the band; once it is past an edge, the reversed
-				// tilt vector pushes it back as long as the device stays tilted the same way.
+				// Tilt moves the ball only inside the band; once it is past an edge, the tilt, either
+				// way, pushes it back towards the centre.
 				if (BallContainer.transform.localPosition.x > -4.5f && BallContainer.transform.localPosition.x < 4.5f) {
 					BallContainer.Translate (directionGyro * MoveLeftRightSpeed * Time.deltaTime);
 
 				}
 				if (BallContainer.transform.localPosition.x < -4.5f) {
-					BallContainer.Translate (-directionGyro * MoveLeftRightSpeed * Time.deltaTime);
+					BallContainer.Translate (Vector3.right * Mathf.Abs (directionGyro.x) * MoveLeftRightSpeed * Time.deltaTime);
 				}
 				if (BallContainer.transform.localPosition.x > 4.5f) {
-					BallContainer.Translate (-directionGyro * MoveLeftRightSpeed * Time.deltaTime);
+					BallContainer.Translate (Vector3.left * Mathf.Abs (directionGyro.x) * MoveLeftRightSpeed * Time.deltaTime);
 				}
 				if (Input.GetMouseButton (0) && IsPointerOverUIObject () == false) {
 					Ball.GetComponent<Animator> ().SetBool ("jump", true);

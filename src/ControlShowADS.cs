@@ -36,6 +36,14 @@ public class ControlShowADS : MonoBehaviour {
 		AMEvents.Ad.RewardedVideo.Closed += Reset;
 	}
 
+	/// <summary>
+	/// A scene load destroys this script, so its Reset leaves the close events with it.
+	/// </summary>
+	void OnDestroy(){
+		AMEvents.Ad.Interstitial.Closed -= Reset;
+		AMEvents.Ad.RewardedVideo.Closed -= Reset;
+	}
+
 	public void ShowAlert(){
 		if (ControllAlert) {
 			if (AMEvents.Ad.Interstitial.IsReady()) {

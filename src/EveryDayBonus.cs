@@ -44,9 +44,9 @@ public class EveryDayBonus : MonoBehaviour {
 
 		daycount = PlayerPrefs.GetInt ("DaysCount");
 
-		// A stored count of zero means a new or reset streak, so the panel opens at the first slot
-		// without checking any date.
-		if (daycount == 0) {
+		// A stored count of zero means a new or reset streak, so the panel opens at the first slot;
+		// after the fifth day's claim it waits for the next day like any other.
+		if (daycount == 0 && PlayerPrefs.GetString ("LastBonusDateTime") != DateTime.Now.ToLongDateString ()) {
 			TakeButton.transform.localPosition = new Vector3 (-505f, -142f, 0f);
 			CanvasMenu.SetActive (false);
 			BlurTexture.SetActive (true);
@@ -63,8 +63,8 @@ public class EveryDayBonus : MonoBehaviour {
 			}
 
 			// The stored value is the date only, written with ToLongDateString in Save, so only
-			// day, month and year are compared.
-			LastBonusDateTime = DateTime.Parse (PlayerPrefs.GetString ("LastBonusDateTime"));
+			// day, month and year are compared. With no date saved it is MinValue, an older claim.
+			DateTime.TryParse (PlayerPrefs.GetString ("LastBonusDateTime"), out LastBonusDateTime);
 
 			// A claim made yesterday continues the streak; the button moves to slot daycount and
 			// the days already claimed are marked.
@@ -101,7 +101,8 @@ public class EveryDayBonus : MonoBehaviour {
 			} 
 
 
-			// A claim today hides the panel; any older claim resets to day 0 and saves right away.
+			// A claim today hides the panel; any older claim resets to day 0 and saves the count right
+			// away, keeping the old date so that the panel opens again until the bonus is taken.
 			if (NowBonusDateTime.Day == LastBonusDateTime.Day && NowBonusDateTime.Month == LastBonusDateTime.Month &&
 				NowBonusDateTime.Year == LastBonusDateTime.Year) {
 				CanvasEveryDayBonus.SetActive (false);//если сегодня уже взяли, то canvas отключается, метод завершется
@@ -111,7 +112,7 @@ public class EveryDayBonus : MonoBehaviour {
 				CanvasMenu.SetActive (false);
 				BlurTexture.SetActive (true);
 				CanvasEveryDayBonus.SetActive (true);
-			    StartCoroutine (Save ());
+			    PlayerPrefs.SetInt ("DaysCount", daycount);
 			}
 
 		}
@@ -120,12 +121,15 @@ public class EveryDayBonus : MonoBehaviour {
 
 	public IEnumerator ParseURL()
 	{
-		// Two coroutines wait on the same request; WaitForRequest fills worldTime, and GetDateTime
-		// then parses it.
+		// WaitForRequest fills worldTime, and GetDateTime then parses it; without an answer the
+		// device clock stands in, as it does with no connection.
 		WWW www = new WWW( urltime );
-		StartCoroutine(WaitForRequest(www));
-		yield return www;
-		worldTime.GetDateTime();
+		yield return StartCoroutine(WaitForRequest(www));
+		if (www.error == null) {
+			worldTime.GetDateTime();
+		} else {
+			worldTime = new WorldTime { datatime = DateTime.Now };
+		}
 	}
 
 	public IEnumerator WaitForRequest( WWW www )

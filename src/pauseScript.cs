@@ -13,6 +13,17 @@ public class pauseScript : MonoBehaviour
         AMEvents.Ad.RewardedVideo.Impression += OnPause;
         AMEvents.Ad.RewardedVideo.Closed += OffPause;
 	}
+
+    /// <summary>
+    /// A scene load destroys this script, so its handlers leave the static events with it.
+    /// </summary>
+    void OnDestroy()
+    {
+        AMEvents.Ad.Interstitial.Impression -= OnPause;
+        AMEvents.Ad.Interstitial.Closed -= OffPause;
+        AMEvents.Ad.RewardedVideo.Impression -= OnPause;
+        AMEvents.Ad.RewardedVideo.Closed -= OffPause;
+    }
 	
     public void OffPause()
     {

@@ -76,10 +76,11 @@ public class MenuTests : GameTest
     [InlineData(-1, true, 0f, 2)]
     [InlineData(0, false, 0f, 2)]
     [InlineData(-3, true, -505f, 0)]
-    public void DailyBonusByTheLastClaimYesterdayTodayOrOlder(int daysAgo, bool open, float slotX, int dayCount)
+    [InlineData(null, true, -505f, 0)]
+    public void DailyBonusByTheLastClaimYesterdayTodayOlderOrNone(int? daysAgo, bool open, float slotX, int dayCount)
     {
         PlayerPrefs.SetInt("DaysCount", 2);
-        PlayerPrefs.SetString("LastBonusDateTime", DateTime.Now.AddDays(daysAgo).ToLongDateString());
+        if (daysAgo != null) PlayerPrefs.SetString("LastBonusDateTime", DateTime.Now.AddDays(daysAgo.Value).ToLongDateString());
         Game();
         Wait(0.1f);
         var bonus = Get<EveryDayBonus>("DailyBonus");
@@ -89,10 +90,13 @@ public class MenuTests : GameTest
         Assert.Equal(slotX, Find("TakeButton").transform.localPosition.x);
         Assert.Equal(daysAgo == -1, Child("Day1", 3).activeSelf);
         Assert.Equal(dayCount, PlayerPrefs.GetInt("DaysCount"));
+        Game();
+        Wait(0.1f);
+        Assert.True(Find("CanvasEveryDayBonus").activeSelf);
     }
 
     [Fact]
-    public void FifthBonusDayPaysItsAmountAndWrapsToTheFirst()
+    public void FifthBonusDayPaysItsAmountAndWrapsToTheFirstTheNextDay()
     {
         PlayerPrefs.SetInt("DaysCount", 4);
         PlayerPrefs.SetString("LastBonusDateTime", DateTime.Now.AddDays(-1).ToLongDateString());
@@ -101,12 +105,24 @@ public class MenuTests : GameTest
         Get<EveryDayBonus>("DailyBonus").TakeDailyBonus();
         Assert.Equal(500, Gold);
         Assert.Equal(0, PlayerPrefs.GetInt("DaysCount"));
+        Wait(0.2f);
+        Game();
+        Wait(0.1f);
+        Assert.False(Find("CanvasEveryDayBonus").activeSelf);
     }
 
-    [Fact]
-    public void DailyBonusTakesTheNetworkDateWhenTheConnectionCheckPasses()
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void DailyBonusTakesTheNetworkDateWhenTheConnectionCheckPassesOrElseTheDevicesDate(bool worldClock)
     {
         using var server = Online();
+        var root = Environment.GetEnvironmentVariable("WWW_BASE") + "/";
+        if (!worldClock)
+        {
+            server.Prefixes.Remove(root);
+            server.Prefixes.Add(root + "admin/");
+        }
         Game();
         var log = Log(() =>
         {
@@ -114,8 +130,9 @@ public class MenuTests : GameTest
             Wait(0.2f);
         });
         Assert.Contains("date from internet", log);
-        Assert.Equal(DateTime.UtcNow.Date, EveryDayBonus.worldTime.datatime);
-        Assert.Equal(DateTime.UtcNow.Date.ToLongDateString(), PlayerPrefs.GetString("LastBonusDateTime"));
+        var date = worldClock ? DateTime.UtcNow.Date : DateTime.Now.Date;
+        Assert.Equal(date, EveryDayBonus.worldTime.datatime.Date);
+        Assert.Equal(date.ToLongDateString(), PlayerPrefs.GetString("LastBonusDateTime"));
     }
 
     [Fact]

@@ -39,6 +39,11 @@ public class RunTests : GameTest
         Input.keys.Add(KeyCode.RightArrow);
         Wait(0.5f);
         Assert.InRange(Container.localPosition.x, 0.2f, 0.6f);
+        Input.keys.Clear();
+        var ball = Find("Ball").transform;
+        var axis = ball.rotation * Vector3.right;
+        Wait(0.5f);
+        Assert.InRange((ball.rotation * Vector3.right - axis).magnitude, 0, 0.01f);
         Input.mouseDown = true;
         Engine.Frame();
         Assert.True(Jump);
@@ -72,6 +77,10 @@ public class RunTests : GameTest
         Container.localPosition = new Vector3(5, 0, 0);
         Wait(0.2f);
         Assert.InRange(Container.localPosition.x, 4.85f, 4.95f);
+        Control.ChangeControl();
+        Input.acceleration = new Vector3(-0.5f, 0, 0);
+        Wait(0.2f);
+        Assert.InRange(Container.localPosition.x, 3.8f, 4f);
     }
 
     [Fact]

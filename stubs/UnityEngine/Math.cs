@@ -151,6 +151,7 @@ namespace UnityEngine
         public const float Rad2Deg = (float)(180 / Math.PI);
 
         public static float Sin(float f) => (float)Math.Sin(f);
+        public static float Abs(float f) => Math.Abs(f);
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
         internal static float Clamp01(float value) => value < 0 ? 0 : value > 1 ? 1 : value;
 

@@ -55,7 +55,7 @@ public class EveryDayBonus : MonoBehaviour {
 
 			// Network time is used when there is a connection, otherwise the device clock.
 			yield return StartCoroutine (ShopScript.ProcessCheckInternetConnection());
-			if (ShopScript.isСonnected) {
+			if (ShopScript.isConnected) {
 				yield return StartCoroutine (ParseURL ());
 				NowBonusDateTime = worldTime.datatime;
 			} else {
@@ -200,7 +200,7 @@ public class WorldTime
 		
 		yield return StartCoroutine (ShopScript.ProcessCheckInternetConnection());
 
-		if (ShopScript.isСonnected) {
+		if (ShopScript.isConnected) {
 			yield return StartCoroutine (ParseURL ());
 			LastBonusDateTime = worldTime.datatime;
 			Debug.Log ("date from internet");

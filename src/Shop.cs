@@ -22,7 +22,7 @@ public class Shop : MonoBehaviour, IStoreListener
     public static System.Action OnRestore;
     public static event ContainerUnlock UnlockContent;
 
-    public bool isСonnected = false;
+    public bool isConnected = false;
 
     public GameObject[] BoxPurch;
     public GameObject NoWiFi;
@@ -198,7 +198,7 @@ public class Shop : MonoBehaviour, IStoreListener
     {
         yield return StartCoroutine(ProcessCheckInternetConnection());
 
-        if (isСonnected)
+        if (isConnected)
         {
             if (isInitialized)
             {
@@ -372,9 +372,9 @@ public class Shop : MonoBehaviour, IStoreListener
 
         // check for errors
         if (www.error == null)
-            isСonnected = true;
+            isConnected = true;
         else
-            isСonnected = false;
+            isConnected = false;
     }
 
     public void OpenNoWiFi()

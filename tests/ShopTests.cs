@@ -32,7 +32,7 @@ public class ShopTests : GameTest
         Game();
         ShopScript.RestorePurchase();
         Engine.Frame();
-        Assert.True(ShopScript.isСonnected);
+        Assert.True(ShopScript.isConnected);
         var log = Log(() =>
         {
             ShopScript.BuyPackage_4();

@@ -43,11 +43,10 @@ public class AudioPlayScript : MonoBehaviour
 
     public void PlayAudioEffects(int index)
     {
-        AudioSource _audioMusic = sounds;    
         // The index must be within AudioEffects. PlayOneShot lets overlapping effects play without
         // cutting each other off.
         sounds.clip = AudioEffects[index];
-        _audioMusic.PlayOneShot(_audioMusic.clip);     
+        sounds.PlayOneShot(sounds.clip);
     }
 
     public void StopAudioM()

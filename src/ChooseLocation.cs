@@ -49,10 +49,6 @@ public class ChooseLocation : MonoBehaviour {
     public Material objectmazemat;
     public Material skyboxmat;
 
-    Color la;
-
-    ParticleSystem ps, ps2;
-
 
     public Sprite[] immmainicon;
     public Image mainicon;
@@ -93,10 +89,8 @@ public class ChooseLocation : MonoBehaviour {
 
     void HexFunctionForMenu(string hexcolor)
     {
-        Color thecol;
-        ColorUtility.TryParseHtmlString(hexcolor, out thecol);
         // Hands the parsed colour back to CreateColors through a field.
-        colorset = thecol;
+        ColorUtility.TryParseHtmlString(hexcolor, out colorset);
     }
 
     void CreateColors()
@@ -317,36 +311,35 @@ public class ChooseLocation : MonoBehaviour {
     /// </summary>
     public void ccc()
     {
-        Vector3 v = Vector3.zero;
         switch (indexlocation)
         {
             case 0:
                 b1loc = Instantiate(Resources.Load("CubeLocation")) as GameObject;
                 b1loc.transform.SetParent(build1loc.transform);
-                b1loc.transform.localPosition = v;
+                b1loc.transform.localPosition = Vector3.zero;
 
                 b2loc = Instantiate(Resources.Load("CubeLocation")) as GameObject;
                 b2loc.transform.SetParent(build2loc.transform);
-                b2loc.transform.localPosition = v;
+                b2loc.transform.localPosition = Vector3.zero;
                 break;
             case 1:
                 b1loc = Instantiate(Resources.Load("SphereLocation")) as GameObject;
                 b1loc.transform.SetParent(build1loc.transform);
-                b1loc.transform.localPosition = v;
+                b1loc.transform.localPosition = Vector3.zero;
 
                 b2loc = Instantiate(Resources.Load("SphereLocation")) as GameObject;
                 b2loc.transform.SetParent(build2loc.transform);
-                b2loc.transform.localPosition = v;
+                b2loc.transform.localPosition = Vector3.zero;
 
                 break;
             case 2:
                 b1loc = Instantiate(Resources.Load("TriangleLocation")) as GameObject;
                 b1loc.transform.SetParent(build1loc.transform);
-                b1loc.transform.localPosition = v;
+                b1loc.transform.localPosition = Vector3.zero;
 
                 b2loc = Instantiate(Resources.Load("TriangleLocation")) as GameObject;
                 b2loc.transform.SetParent(build2loc.transform);
-                b2loc.transform.localPosition = v;
+                b2loc.transform.localPosition = Vector3.zero;
                 break;
         }
     }

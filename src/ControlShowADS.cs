@@ -62,7 +62,7 @@ public class ControlShowADS : MonoBehaviour {
 		get {
 			if (Time.time - time >= DeltaTime) {
 				time = Time.time;
-				return TEST ? true : false;
+				return TEST;
 			}
 			return false;
 		}

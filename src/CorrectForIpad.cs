@@ -9,8 +9,6 @@ public class CorrectForIpad : MonoBehaviour {
 
 	public GameObject CameraViewUI;
 
-	private ParticleSystem ps;
-
 	public ParticleSystem[] ButtonsPlayNext;
 	
 	public ParticleSystem[] ButtonsBuyOne;
@@ -48,14 +46,12 @@ public class CorrectForIpad : MonoBehaviour {
 			perchb.transform.localPosition = new Vector3( 0f,245f, 0f);
 			purchlabel.transform.localPosition = new Vector3( 0f,-66f, 0f);
 
-			ps = ButtonRemoveADS;
 			// A ParticleSystem's main module is a struct that writes through to the system, so
 			// changing the local copy still takes effect.
-			var main = ps.main;
+			var main = ButtonRemoveADS.main;
 			main.startSize = 0.17f;
 
-			ps = ButtonWatchADS;
-			var main1 = ps.main;
+			var main1 = ButtonWatchADS.main;
 			main1.startSize = 0.21f;
 			
 			foreach (GameObject border in selectborders) {
@@ -83,8 +79,7 @@ public class CorrectForIpad : MonoBehaviour {
 			}
 			nointobj.transform.localPosition = new Vector3(nointobj.transform.localPosition.x, 300f, nointobj.transform.localPosition.z);
 
-			ps = BUTTONPL;
-			var main12 = ps.main;
+			var main12 = BUTTONPL.main;
 			main12.startSize = 0.265f;
 
 		}

@@ -74,19 +74,15 @@ public class EveryDayBonus : MonoBehaviour {
 				switch (daycount) {
 				case 1:
 					TakeButton.transform.localPosition = new Vector3 (-247f, -142f, 0f); 
-					;
 					break;
 				case 2:
 					TakeButton.transform.localPosition = new Vector3 (0f, -142f, 0f);
-					;
 					break;
 				case 3:
 					TakeButton.transform.localPosition = new Vector3 (252f, -142f, 0f); 
-					;
 					break;
 				case 4:
 					TakeButton.transform.localPosition = new Vector3 (500f, -142f, 0f);
-					;
 					break;
 				}
 				for (int i = 0; i < daycount; i++) {
@@ -150,7 +146,6 @@ public class WorldTime
 		public void GetDateTime()
 		{
 			string[] parse = currentDateTime.Split('T');
-			string[] date = parse[0].Split('-');
 			// Only the date part before 'T' is kept; "2020-01-31T..." becomes the 31st of January
 			// 2020 at midnight.
 			datatime = DateTime.ParseExact(parse[0].Replace('-', '/'), "yyyy/MM/dd", null);
@@ -167,24 +162,19 @@ public class WorldTime
 		switch (daycount) {
 		case 0:
 			daycount++; 
-			;
 			break;
 		case 1:
 			daycount++; 
-			;
 			break;
 		case 2:
 			daycount++; 
-			;
 			break;
 		case 3:
 			daycount++; 
-			;
 			break;
 		case 4:
 			// After the fifth day the cycle wraps to day 0.
 			daycount = 0; 
-			;
 			break;
 		}
 		StartCoroutine(Save());

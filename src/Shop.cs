@@ -359,7 +359,6 @@ public class Shop : MonoBehaviour, IStoreListener
 
     public IEnumerator ProcessCheckInternetConnection()
     {
-        WWWForm form = new WWWForm();
         WWW www = new WWW("https://connection-check.example/admin/files/check_connection.html");
 
         StartCoroutine(WaitForRequest(www));

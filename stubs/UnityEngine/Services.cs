@@ -177,6 +177,4 @@ namespace UnityEngine
             catch (Exception e) { error = e.Message; }
         }
     }
-
-    public class WWWForm { }
 }

@@ -140,7 +140,7 @@ public class ControlBall : MonoBehaviour {
 	IEnumerator AbilityPowerOn(int IndexOfAbility, float TimeAction, float ReloadTime, Image FillAmount,
 		Button AbilityButton, GameObject Effect){
 		CameraAudioScript.PlayAudioEffects (9);
-		float tt = TimeAction;
+		float fulltime = TimeAction;
 		AbilityButton.enabled = false;
 		if (IndexOfAbility < 3) {
 			// Only counted abilities consume stock; the index is passed by ref.
@@ -174,7 +174,7 @@ public class ControlBall : MonoBehaviour {
 		while (TimeAction >= 0f)
 		{
 			TimeAction -= Time.deltaTime;
-			FillAmount.fillAmount = TimeAction / tt;	
+			FillAmount.fillAmount = TimeAction / fulltime;	
 			yield return null;
 			// The check comes after the yield, so the expiry branch runs in the same frame in
 			// which the time reaches zero.

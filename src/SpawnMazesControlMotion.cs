@@ -106,7 +106,7 @@ public class SpawnMazesControlMotion : MonoBehaviour
                 }
         }
     }
-    IEnumerator destrrrrr()
+    IEnumerator DestroyBlocksLater()
     {
         yield return new WaitForSeconds(2);
         DestroyBlocks();
@@ -164,10 +164,10 @@ private void destroyhard( GameObject b)
         }
         if (col.transform.gameObject.tag == "coin")
         {
-            AudioSource coinue = gameObject.GetComponent<AudioSource>();
+            AudioSource coinsound = gameObject.GetComponent<AudioSource>();
 
            // The coin sound plays at 30% volume.
-           coinue.PlayOneShot(coinue.clip,0.3f);
+           coinsound.PlayOneShot(coinsound.clip,0.3f);
             collectgoldint ++ ;
           MainScript.GoldPlus(1);
             MainScript.SetGoldCount();
@@ -196,7 +196,7 @@ private void destroyhard( GameObject b)
         if(col.transform.gameObject.tag == "firstend")
         {
             col.gameObject.SetActive(false);
-            StartCoroutine(destrrrrr());
+            StartCoroutine(DestroyBlocksLater());
         }
     }
 
@@ -209,8 +209,8 @@ private void destroyhard( GameObject b)
         var zpos = 0f;
         for (var spawnscube = 0; spawnscube < 5 ; spawnscube++)
         {
-            var selrarndom = UnityEngine.Random.Range(-3f, 3);
-            posblock = new Vector3(selrarndom, 0, zpos );
+            var xpos = UnityEngine.Random.Range(-3f, 3);
+            posblock = new Vector3(xpos, 0, zpos );
              blockobj = Instantiate(BlocksObjects[UnityEngine.Random.Range(0,7)]);
             blockobj.transform.SetParent(firstblocks.transform);
             blockobj.transform.localPosition = posblock;
@@ -237,8 +237,8 @@ private void destroyhard( GameObject b)
             var zpos = -80f ;
             for (var spawnscube = 0; spawnscube < 2 ; spawnscube++)
             {
-                var selrarndom = UnityEngine.Random.Range(-3f, 3);
-                posblock = new Vector3(selrarndom, 0, zpos );
+                var xpos = UnityEngine.Random.Range(-3f, 3);
+                posblock = new Vector3(xpos, 0, zpos );
                 blockobj = Instantiate(BlocksObjects[UnityEngine.Random.Range(0,7)]);
                 blockobj.transform.SetParent(Blocks[randomnumber].transform);
                 blockobj.transform.localPosition = posblock;
@@ -250,8 +250,8 @@ private void destroyhard( GameObject b)
             
             for (var spawnscube = 0; spawnscube < 3 ; spawnscube++)
             {
-                var selrarndom = UnityEngine.Random.Range(0, 2) == 0 ? -4 : 4;
-                posblock = new Vector3(selrarndom, 0,zpos);
+                var xpos = UnityEngine.Random.Range(0, 2) == 0 ? -4 : 4;
+                posblock = new Vector3(xpos, 0,zpos);
                 blockobj = Instantiate(BlocksObjects[UnityEngine.Random.Range(0,7)]);
                 blockobj.transform.SetParent(Blocks[randomnumber].transform);
                 blockobj.transform.localPosition = posblock ;
@@ -262,8 +262,8 @@ private void destroyhard( GameObject b)
             }
             for (var spawnscube = 0; spawnscube < 2 ; spawnscube++)
             {
-                var selrarndom = UnityEngine.Random.Range(-3f, 3);
-                posblock = new Vector3(selrarndom, 0, zpos );
+                var xpos = UnityEngine.Random.Range(-3f, 3);
+                posblock = new Vector3(xpos, 0, zpos );
                 blockobj = Instantiate(BlocksObjects[UnityEngine.Random.Range(0,7)]);
                 blockobj.transform.SetParent(Blocks[randomnumber].transform);
                 blockobj.transform.localPosition = posblock ;
@@ -282,8 +282,8 @@ private void destroyhard( GameObject b)
             var zpos = -70f ;
             for (var spawnscube = 0; spawnscube < 3 ; spawnscube++)
             {
-                var selrarndom = 0f ;
-                posblock = new Vector3(selrarndom, 0, zpos );
+                var xpos = 0f ;
+                posblock = new Vector3(xpos, 0, zpos );
                 blockobj = Instantiate(BlocksObjects[7]);
                 blockobj.transform.SetParent(Blocks[randomnumber].transform);
                 blockobj.transform.localPosition = posblock ;
@@ -295,8 +295,8 @@ private void destroyhard( GameObject b)
             }
             for (var spawnscube = 0; spawnscube < 5 ; spawnscube++)
             {
-                var selrarndom = UnityEngine.Random.Range(-3f, 3);
-                posblock = new Vector3(selrarndom, 0, zpos );
+                var xpos = UnityEngine.Random.Range(-3f, 3);
+                posblock = new Vector3(xpos, 0, zpos );
                 blockobj = Instantiate(BlocksObjects[UnityEngine.Random.Range(0,7)]);
                 blockobj.transform.SetParent(Blocks[randomnumber].transform);
                 blockobj.transform.localPosition = posblock ;
@@ -314,8 +314,8 @@ private void destroyhard( GameObject b)
                var zpos = -70f ;
             for (var spawnscube = 0; spawnscube < 3 ; spawnscube++)
             {
-                var selrarndom = UnityEngine.Random.Range(-3f, 3);
-                posblock = new Vector3(selrarndom, 0, zpos );
+                var xpos = UnityEngine.Random.Range(-3f, 3);
+                posblock = new Vector3(xpos, 0, zpos );
                 // Range(1,2) always returns 1, because the int maximum is excluded.
                 blockobj = Instantiate(BlocksObjects[UnityEngine.Random.Range(1,2)]);
                 blockobj.transform.SetParent(Blocks[randomnumber].transform);
@@ -330,8 +330,8 @@ private void destroyhard( GameObject b)
             }
             for (var spawnscube = 0; spawnscube < 3 ; spawnscube++)
             {
-                 var selrarndom = 0f ;
-                posblock = new Vector3(selrarndom, 0, zpos );
+                 var xpos = 0f ;
+                posblock = new Vector3(xpos, 0, zpos );
                 blockobj = Instantiate(BlocksObjects[UnityEngine.Random.Range(0,7)]);
                 blockobj.transform.SetParent(Blocks[randomnumber].transform);
                 blockobj.transform.localPosition = posblock ;
@@ -344,8 +344,8 @@ private void destroyhard( GameObject b)
 
             for (var spawnscube = 0; spawnscube < 2 ; spawnscube++)
             {
-                var selrarndom = UnityEngine.Random.Range(-3f, 3);
-                posblock = new Vector3(selrarndom, 0, zpos );
+                var xpos = UnityEngine.Random.Range(-3f, 3);
+                posblock = new Vector3(xpos, 0, zpos );
                 // Range(4,6) gives index 4 or 5.
                 blockobj = Instantiate(BlocksObjects[UnityEngine.Random.Range(4,6)]);
                 blockobj.transform.SetParent(Blocks[randomnumber].transform);
@@ -363,8 +363,8 @@ private void destroyhard( GameObject b)
             var zpos = -70f ;
             for (var spawnscube = 0; spawnscube < 2 ; spawnscube++)
             {
-                var selrarndom = UnityEngine.Random.Range(-3f, 3);
-                posblock = new Vector3(selrarndom, 0, zpos );
+                var xpos = UnityEngine.Random.Range(-3f, 3);
+                posblock = new Vector3(xpos, 0, zpos );
                 blockobj = Instantiate(BlocksObjects[UnityEngine.Random.Range(0,7)]);
                 blockobj.transform.SetParent(Blocks[randomnumber].transform);
                 blockobj.transform.localPosition = posblock ;
@@ -382,8 +382,8 @@ private void destroyhard( GameObject b)
 
               for (var spawnscube = 0; spawnscube < 2 ; spawnscube++)
             {
-                var selrarndom = UnityEngine.Random.Range(0, 2) == 0 ? -4 : 4;
-                posblock = new Vector3(selrarndom, 0,zpos);
+                var xpos = UnityEngine.Random.Range(0, 2) == 0 ? -4 : 4;
+                posblock = new Vector3(xpos, 0,zpos);
                 blockobj = Instantiate(BlocksObjects[UnityEngine.Random.Range(0,7)]);
                 blockobj.transform.SetParent(Blocks[randomnumber].transform);
                 blockobj.transform.localPosition = posblock ;
@@ -396,8 +396,8 @@ private void destroyhard( GameObject b)
 
             for (var spawnscube = 0; spawnscube < 4 ; spawnscube++)
             {
-                var selrarndom = UnityEngine.Random.Range(-3f, 3);
-                posblock = new Vector3(selrarndom, 0, zpos );
+                var xpos = UnityEngine.Random.Range(-3f, 3);
+                posblock = new Vector3(xpos, 0, zpos );
                 blockobj = Instantiate(BlocksObjects[UnityEngine.Random.Range(0,7)]);
                 blockobj.transform.SetParent(Blocks[randomnumber].transform);
                 blockobj.transform.localPosition = posblock ;
@@ -417,8 +417,8 @@ private void destroyhard( GameObject b)
             var zpos = -70f ;
             for (var spawnscube = 0; spawnscube < 6 ; spawnscube++)
             {
-                var selrarndom = 0f ;
-                posblock = new Vector3(selrarndom, 0, zpos );
+                var xpos = 0f ;
+                posblock = new Vector3(xpos, 0, zpos );
                 blockobj = Instantiate(BlocksObjects[7]);
                 blockobj.transform.SetParent(Blocks[randomnumber].transform);
                 blockobj.transform.localPosition = posblock ;
@@ -430,15 +430,15 @@ private void destroyhard( GameObject b)
 
             }
         }
-        if (i==13 && i<14)
+        if (i==13)
         {
 
              destroyhard(Blocks[randomnumber]);
             var zpos = -70f ;
             for (var spawnscube = 0; spawnscube < 7 ; spawnscube++)
             {
-                var selrarndom = 0f ;
-                posblock = new Vector3(selrarndom, 0, zpos );
+                var xpos = 0f ;
+                posblock = new Vector3(xpos, 0, zpos );
                 // Range(8,9) always returns 8.
                 blockobj = Instantiate(BlocksObjects[UnityEngine.Random.Range(8,9)]);
                 blockobj.transform.SetParent(Blocks[randomnumber].transform);
@@ -458,8 +458,8 @@ private void destroyhard( GameObject b)
             var zpos = -70f ;
             for (var spawnscube = 0; spawnscube < 2 ; spawnscube++)
             {
-                var selrarndom = 0f ;
-                posblock = new Vector3(selrarndom, 0, zpos );
+                var xpos = 0f ;
+                posblock = new Vector3(xpos, 0, zpos );
                 blockobj = Instantiate(BlocksObjects[7]);
                 blockobj.transform.SetParent(Blocks[randomnumber].transform);
                 blockobj.transform.localPosition = posblock ;
@@ -472,8 +472,8 @@ private void destroyhard( GameObject b)
             }
             for (var spawnscube = 0; spawnscube < 3 ; spawnscube++)
             {
-                var selrarndom = UnityEngine.Random.Range(-3f, 3);
-                posblock = new Vector3(selrarndom, 0, zpos );
+                var xpos = UnityEngine.Random.Range(-3f, 3);
+                posblock = new Vector3(xpos, 0, zpos );
                 blockobj = Instantiate(BlocksObjects[UnityEngine.Random.Range(0,7)]);
                 blockobj.transform.SetParent(Blocks[randomnumber].transform);
                 blockobj.transform.localPosition = posblock ;
@@ -487,8 +487,8 @@ private void destroyhard( GameObject b)
             }
              for (var spawnscube = 0; spawnscube < 2 ; spawnscube++)
             {
-                var selrarndom = 0f ;
-                posblock = new Vector3(selrarndom, 0, zpos );
+                var xpos = 0f ;
+                posblock = new Vector3(xpos, 0, zpos );
                 blockobj = Instantiate(BlocksObjects[7]);
                 blockobj.transform.SetParent(Blocks[randomnumber].transform);
                 blockobj.transform.localPosition = posblock ;
@@ -504,11 +504,11 @@ private void destroyhard( GameObject b)
         // next to each of them.
         if (i>=15 && i<17)
         {
-            foreach (Transform Varr in  Blocks[randomnumber].gameObject.transform)
+            foreach (Transform block in  Blocks[randomnumber].gameObject.transform)
             {
-                var selrarndom = UnityEngine.Random.Range(-3, 3);
-                posblock = new Vector3(selrarndom,0, Varr.localPosition.z);
-                 GenerateCoins(Varr.localPosition.z + 5);
+                var xpos = UnityEngine.Random.Range(-3, 3);
+                posblock = new Vector3(xpos,0, block.localPosition.z);
+                 GenerateCoins(block.localPosition.z + 5);
             }
         }
         
@@ -516,10 +516,10 @@ private void destroyhard( GameObject b)
         
         if (i >= 8 && i<12)
         {
-            foreach (Transform Varr in  Blocks[randomnumber].gameObject.transform)
+            foreach (Transform block in  Blocks[randomnumber].gameObject.transform)
             {
-                var selrarndom = UnityEngine.Random.Range(-3, 3);
-                posblock = new Vector3(selrarndom,0, Varr.localPosition.z);
+                var xpos = UnityEngine.Random.Range(-3, 3);
+                posblock = new Vector3(xpos,0, block.localPosition.z);
             }
         }
     }
@@ -530,11 +530,11 @@ private void destroyhard( GameObject b)
     /// </summary>
     private void GenerateCoins(float zpos)
     {
-        var selrarndom = UnityEngine.Random.Range(-3f, 3);
+        var xpos = UnityEngine.Random.Range(-3f, 3);
         for (var spawnscube = 0; spawnscube < 5 ; spawnscube++)
         {
         
-            poscoins = new Vector3(selrarndom, 0.1f,zpos);
+            poscoins = new Vector3(xpos, 0.1f,zpos);
             coinobj = Instantiate(CoinPrefab);
             coinobj.transform.SetParent(coinsall[randomnumber].transform);
             coinobj.transform.localPosition = poscoins;

@@ -11,7 +11,7 @@ public class LocationTests : GameTest
     static void Unlock() => Get<CorrectChooseLocation>("ChooseLocation").CorrectChooseLoc();
 
     [Fact]
-    public void J6_ArrowsWrapBothWaysOnceUnlockedAndSetEachLocation()
+    public void ArrowsWrapBothWaysOnceUnlockedAndSetEachLocation()
     {
         PlayerPrefs.SetFloat("bestrecord2", 321);
         Game();

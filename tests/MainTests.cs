@@ -7,7 +7,7 @@ using Xunit;
 public class MainTests : GameTest
 {
     [Fact]
-    public void J7_GoldStockShopNameAndTheSoundSwitches()
+    public void GoldStockShopNameAndTheSoundSwitches()
     {
         PlayerPrefs.SetInt("gold", 70);
         Game();
@@ -45,7 +45,7 @@ public class MainTests : GameTest
     }
 
     [Fact]
-    public void J8_RunStartsOnTheChosenLocationAndGameOverEndsIt()
+    public void RunStartsOnTheChosenLocationAndGameOverEndsIt()
     {
         Game();
         Get<CorrectChooseLocation>("ChooseLocation").CorrectChooseLoc();

@@ -8,7 +8,7 @@ using Xunit;
 public class MenuTests : GameTest
 {
     [Fact]
-    public void J1_StartScreenFillsThenShowsAnAdAndLoadsTheGame()
+    public void StartScreenFillsThenShowsAnAdAndLoadsTheGame()
     {
         Engine.Load(0);
         Assert.False(Find("FakeBlack").activeSelf);
@@ -35,7 +35,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J2_MenuOnFadesTheMenuInThenTheBonusPanel()
+    public void MenuOnFadesTheMenuInThenTheBonusPanel()
     {
         Game();
         Get<SetOnMenu>("Menu").MenuOn();
@@ -54,7 +54,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J3_FirstBonusOpensAtDayOneAndTheClaimPaysSavesAndCloses()
+    public void FirstBonusOpensAtDayOneAndTheClaimPaysSavesAndCloses()
     {
         Game();
         Assert.True(Find("CanvasEveryDayBonus").activeSelf);
@@ -136,7 +136,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J4_WatchedRewardedVideoPaysAndCountsTheView()
+    public void WatchedRewardedVideoPaysAndCountsTheView()
     {
         Game();
         var button = Get<Button>("WatchAdsButton");

@@ -25,7 +25,7 @@ public class RunTests : GameTest
     static string LastEffect => Get<AudioPlayScript>("Audio").sounds.oneShots.Last().name;
 
     [Fact]
-    public void J9_OnAMacKeysSteerWithinTheBandAndAClickJumps()
+    public void OnAMacKeysSteerWithinTheBandAndAClickJumps()
     {
         Environment.SetEnvironmentVariable("DEVICE_MODEL", "MacBookPro18,1");
         Game();
@@ -84,7 +84,7 @@ public class RunTests : GameTest
     }
 
     [Fact]
-    public void J10_CountedShieldNeedsStockSpendsOneIgnoresDangerThenReloads()
+    public void CountedShieldNeedsStockSpendsOneIgnoresDangerThenReloads()
     {
         Running();
         Control.ShieldAbilityPowerOn();
@@ -173,7 +173,7 @@ public class RunTests : GameTest
     }
 
     [Fact]
-    public void J11_TrackSegmentsStagesCoinsAndTheFirstBlocks()
+    public void TrackSegmentsStagesCoinsAndTheFirstBlocks()
     {
         Game();
         Spawn.GenerateFirstBlocks();
@@ -229,7 +229,7 @@ public class RunTests : GameTest
     }
 
     [Fact]
-    public void J12_MenuMusicThenLocationMusicAndEffects()
+    public void MenuMusicThenLocationMusicAndEffects()
     {
         Game();
         var audio = Get<AudioPlayScript>("Audio");
@@ -245,7 +245,7 @@ public class RunTests : GameTest
     }
 
     [Fact]
-    public void J13_AdsMuteAndUnmuteButLeaveAChannelThePlayerSwitchedOff()
+    public void AdsMuteAndUnmuteButLeaveAChannelThePlayerSwitchedOff()
     {
         Game();
         var audio = Get<AudioPlayScript>("Audio");
@@ -270,7 +270,7 @@ public class RunTests : GameTest
     }
 
     [Fact]
-    public void J14_AlertShowsAnAdOnlyOnceTheWindowHasPassedSinceTheLast()
+    public void AlertShowsAnAdOnlyOnceTheWindowHasPassedSinceTheLast()
     {
         Game();
         var ads = Get<ControlShowADS>("Ads");
@@ -293,7 +293,7 @@ public class RunTests : GameTest
     }
 
     [Fact]
-    public void J15_TabletLayoutOnlyOnAnIPad()
+    public void TabletLayoutOnlyOnAnIPad()
     {
         Game();
         Assert.True(Find("GoldEffect").activeSelf && Get<FastMobileBloom>("MainCamera").enabled);

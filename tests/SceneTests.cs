@@ -11,7 +11,7 @@ public class SceneTests : GameTest
         Assert.True(Vector3.Distance(expected, actual) < within, expected + " != " + actual);
 
     [Fact]
-    public void J16_CameraFollowsAndLooksAtTheBallTheMenuCameraSwaysAndTheMatrixIsSet()
+    public void CameraFollowsAndLooksAtTheBallTheMenuCameraSwaysAndTheMatrixIsSet()
     {
         Game();
         var camera = Find("MainCamera").transform;
@@ -30,7 +30,7 @@ public class SceneTests : GameTest
     }
 
     [Fact]
-    public void J17_SceneMotionScriptsMoveTheirObjects()
+    public void SceneMotionScriptsMoveTheirObjects()
     {
         var start = Time.time;
         Game();
@@ -60,7 +60,7 @@ public class SceneTests : GameTest
     }
 
     [Fact]
-    public void J18_ContactReactionsAndTheLoadingCover()
+    public void ContactReactionsAndTheLoadingCover()
     {
         Game();
         var block = Object.Instantiate(Find("Block3"));
@@ -73,7 +73,7 @@ public class SceneTests : GameTest
     }
 
     [Fact]
-    public void J19_MobileControlRigSwitchesItsChildrenOnAndTheScrollbarSetsTheAxis()
+    public void MobileControlRigSwitchesItsChildrenOnAndTheScrollbarSetsTheAxis()
     {
         Game();
         Assert.True(Find("Scrollbar").activeSelf);
@@ -84,7 +84,7 @@ public class SceneTests : GameTest
     }
 
     [Fact]
-    public void J20_PoolHandsOutItsCopiesTakesThemBackAndGrowsWhenEmpty()
+    public void PoolHandsOutItsCopiesTakesThemBackAndGrowsWhenEmpty()
     {
         Game();
         var pool = new Pooler(Find("Coin"), 2);

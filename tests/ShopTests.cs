@@ -8,7 +8,7 @@ using Xunit;
 public class ShopTests : GameTest
 {
     [Fact]
-    public void J5_OfflineBuyOpensNoWiFiAndClosingItShowsAnAd()
+    public void OfflineBuyOpensNoWiFiAndClosingItShowsAnAd()
     {
         Game();
         Assert.True(Shop.isInitialized);
